@@ -1,0 +1,117 @@
+using System.Windows.Input;
+using System.Windows;
+using System.Windows.Media;
+using System.Windows.Controls;
+
+using IO.Swagger.Api;
+using IO.Swagger.Client;
+using IO.Swagger.Model;
+
+
+namespace LeVraiPPE
+{
+    /// <summary>
+    /// Logique d'interaction pour Login.xaml
+    /// </summary>
+
+    public partial class Login : Window
+    {
+
+        TechnicienApi apiInstance;
+        public Login()
+        {
+            Configuration.Default.Username = "api_user";
+            Configuration.Default.Password = "API_PASSWORD";
+
+            Configuration.Default.BasePath = "http://api.example:8080/";
+            apiInstance = new TechnicienApi();
+            InitializeComponent();
+            txt_id.Focus();
+        }
+
+        private void btn_connection_Click(object sender, RoutedEventArgs e)
+        {
+            if (txt_id.Text == "")
+            { 
+                if (txt_mdp.Password == "")
+                {
+
+                    lbl_id.Foreground = Brushes.Red;
+                    lbl_mdp.Foreground = Brushes.Red;
+                }
+                else
+                {
+                    lbl_id.Foreground = Brushes.Red;
+                    lbl_mdp.Foreground = (Brush)new BrushConverter().ConvertFrom("#FF673AB7");
+                }
+
+            }
+            else if (txt_mdp.Password == "")
+            {
+                lbl_id.Foreground = (Brush)new BrushConverter().ConvertFrom("#FF673AB7");
+                lbl_mdp.Foreground = Brushes.Red;
+
+            }
+            else
+            {
+                lbl_id.Foreground = (Brush)new BrushConverter().ConvertFrom("#FF673AB7");
+                lbl_mdp.Foreground = (Brush)new BrushConverter().ConvertFrom("#FF673AB7");
+                string nomfichier;
+                try { nomfichier = this.apiInstance.GetByLoginTechnicien(txt_id.Text).ToString(); }
+                catch
+                {
+                    nomfichier = "";
+                }
+
+                if (nomfichier != "")
+                {
+                    Technicien technicien = this.apiInstance.GetByLoginTechnicien(txt_id.Text);
+                    if (txt_mdp.Password == technicien.Mdp)
+                    {
+
+                        reservation Reservation = new reservation();
+                        Reservation.Show();
+                        this.Close();
+                    }
+                    else
+                    {
+                        lbl_mdp.Foreground = Brushes.Red;
+                        MessageBoxWrapper.Show("Mot de passe incorrect !", "Erreur");
+                    }
+                }
+                else
+                {
+                    lbl_id.Foreground = Brushes.Red;
+                    MessageBoxWrapper.Show("Pseudo non existant dans la base de données !", "Erreur");
+
+                }
+            }
+        }
+
+        private void Window_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key != Key.Return)
+                return;
+
+
+            if (MessageBoxWrapper.IsOpen)
+                return;
+            btn_connection_Click(sender,e);
+        }
+        public class MessageBoxWrapper
+        {
+            public static bool IsOpen { get; set; }
+
+            public static void Show(string messageBoxText, string caption)
+            {
+                IsOpen = true;
+                MessageBox.Show(messageBoxText, caption);
+                IsOpen = false;
+            }
+        }
+
+    }
+
+
+
+}
