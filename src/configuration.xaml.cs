@@ -23,7 +23,7 @@ namespace LeVraiPPE
             Configuration.Default.Username = "api_user";
             Configuration.Default.Password = "API_PASSWORD";
 
-            Configuration.Default.BasePath = "http://api.example:8080/";
+            Configuration.Default.BasePath = System.Configuration.ConfigurationManager.AppSettings["BasePath"];
             apiInstance = new JoueursApi();
 
             InitializeComponent();
@@ -244,7 +244,7 @@ namespace LeVraiPPE
         {
             Configuration.Default.Username = "api_user";
             Configuration.Default.Password = "API_PASSWORD";
-            Configuration.Default.BasePath = "http://api.example:8080/";
+            Configuration.Default.BasePath = System.Configuration.ConfigurationManager.AppSettings["BasePath"];
             apiInstance = new JoueursApi();
 
             InitializeComponent();

@@ -31,7 +31,7 @@ namespace LeVraiPPE
             // Configure HTTP basic authorization
             Configuration.Default.Username = "<API_USERNAME>";
             Configuration.Default.Password = "<API_PASSWORD>";
-            Configuration.Default.BasePath = "http://203.0.113.10:8080/";
+            Configuration.Default.BasePath = System.Configuration.ConfigurationManager.AppSettings["BasePath"];
 
             this.apiInstance = new JoueursApi();
 
@@ -120,7 +120,7 @@ namespace LeVraiPPE
             // Configure HTTP basic authorization
             Configuration.Default.Username = "<API_USERNAME>";
             Configuration.Default.Password = "<API_PASSWORD>";
-            Configuration.Default.BasePath = "http://203.0.113.10:8080/";
+            Configuration.Default.BasePath = System.Configuration.ConfigurationManager.AppSettings["BasePath"];
 
             InitializeComponent();
 

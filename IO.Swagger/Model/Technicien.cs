@@ -1,0 +1,7 @@
+namespace IO.Swagger.Model
+{
+    public class Technicien
+    {
+        public string Mdp { get; set; }
+    }
+}
