@@ -757,7 +757,7 @@ namespace LeVraiPPE
 
             foreach (Partie parties in list)
             {
-                if (parties.Horaire == horraire && parties.Salle == salle)
+                if (parties.Horaire == horraire && parties.Salle == salle && parties.Idpartie.ToString() != lbl_hidden.Content.ToString())
                 {
                     erreur = true;
                 }
