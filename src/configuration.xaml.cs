@@ -20,8 +20,8 @@ namespace LeVraiPPE
         int prix;
         public configuration(string _salle, string _ville, string _horraire, string _nbJoueur, string _date, string _pseudoJoueur, int _prix)
         {
-            Configuration.Default.Username = "api_user";
-            Configuration.Default.Password = "API_PASSWORD";
+            Configuration.Default.Username = System.Configuration.ConfigurationManager.AppSettings["Username"];
+            Configuration.Default.Password = System.Configuration.ConfigurationManager.AppSettings["Password"];
 
             Configuration.Default.BasePath = System.Configuration.ConfigurationManager.AppSettings["BasePath"];
             apiInstance = new JoueursApi();
@@ -242,8 +242,8 @@ namespace LeVraiPPE
 
         public configuration(string _salle, string _ville, string _horraire, string _nbJoueur, string _date, string _pseudoJoueur, int _prix, string _idPa)
         {
-            Configuration.Default.Username = "api_user";
-            Configuration.Default.Password = "API_PASSWORD";
+            Configuration.Default.Username = System.Configuration.ConfigurationManager.AppSettings["Username"];
+            Configuration.Default.Password = System.Configuration.ConfigurationManager.AppSettings["Password"];
             Configuration.Default.BasePath = System.Configuration.ConfigurationManager.AppSettings["BasePath"];
             apiInstance = new JoueursApi();
 

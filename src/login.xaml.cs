@@ -20,8 +20,8 @@ namespace LeVraiPPE
         TechnicienApi apiInstance;
         public Login()
         {
-            Configuration.Default.Username = "api_user";
-            Configuration.Default.Password = "API_PASSWORD";
+            Configuration.Default.Username = System.Configuration.ConfigurationManager.AppSettings["Username"];
+            Configuration.Default.Password = System.Configuration.ConfigurationManager.AppSettings["Password"];
 
             Configuration.Default.BasePath = System.Configuration.ConfigurationManager.AppSettings["BasePath"];
             apiInstance = new TechnicienApi();

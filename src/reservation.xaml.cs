@@ -29,8 +29,8 @@ namespace LeVraiPPE
         public reservation()
         {
             // Configure HTTP basic authorization
-            Configuration.Default.Username = "<API_USERNAME>";
-            Configuration.Default.Password = "<API_PASSWORD>";
+            Configuration.Default.Username = System.Configuration.ConfigurationManager.AppSettings["Username"];
+            Configuration.Default.Password = System.Configuration.ConfigurationManager.AppSettings["Password"];
             Configuration.Default.BasePath = System.Configuration.ConfigurationManager.AppSettings["BasePath"];
 
             this.apiInstance = new JoueursApi();
@@ -118,8 +118,8 @@ namespace LeVraiPPE
         public reservation(string _salle, string _horraire, string _nbJoueur, string _date, string _pseudoJoueur)
         {
             // Configure HTTP basic authorization
-            Configuration.Default.Username = "<API_USERNAME>";
-            Configuration.Default.Password = "<API_PASSWORD>";
+            Configuration.Default.Username = System.Configuration.ConfigurationManager.AppSettings["Username"];
+            Configuration.Default.Password = System.Configuration.ConfigurationManager.AppSettings["Password"];
             Configuration.Default.BasePath = System.Configuration.ConfigurationManager.AppSettings["BasePath"];
 
             InitializeComponent();
