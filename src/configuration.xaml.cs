@@ -287,22 +287,22 @@ namespace LeVraiPPE
                 associationparties.Add(asspartie);
             }
 
-            foreach (Associationpartie asso in associationparties)
+            foreach (Associationpartie asso in associationparties.ToArray())
             {
                 switch (asso.Idposition)
                 {
-                    case "1": associationparties.Remove(asso); associationparties.Insert(0, asso); break;
-                    case "2": associationparties.Remove(asso); associationparties.Insert(1, asso); break;
-                    case "3": associationparties.Remove(asso); associationparties.Insert(2, asso); break;
-                    case "4": associationparties.Remove(asso); associationparties.Insert(3, asso); break;
-                    case "5": associationparties.Remove(asso); associationparties.Insert(4, asso); break;
-                    case "6": associationparties.Remove(asso); associationparties.Insert(5, asso); break;
-                    case "7": associationparties.Remove(asso); associationparties.Insert(6, asso); break;
-                    case "8": associationparties.Remove(asso); associationparties.Insert(7, asso); break;
-                    case "9": associationparties.Remove(asso); associationparties.Insert(8, asso); break;
-                    case "10": associationparties.Remove(asso); associationparties.Insert(9, asso); break;
-                    case "11": associationparties.Remove(asso); associationparties.Insert(10, asso); break;
-                    case "12": associationparties.Remove(asso); associationparties.Insert(11, asso); break;
+                    case "1": associationparties[0] = asso; break;
+                    case "2": associationparties[1] = asso; break;
+                    case "3": associationparties[2] = asso; break;
+                    case "4": associationparties[3] = asso; break;
+                    case "5": associationparties[4] = asso; break;
+                    case "6": associationparties[5] = asso; break;
+                    case "7": associationparties[6] = asso; break;
+                    case "8": associationparties[7] = asso; break;
+                    case "9": associationparties[8] = asso; break;
+                    case "10": associationparties[9] = asso; break;
+                    case "11": associationparties[10] = asso; break;
+                    case "12": associationparties[11] = asso; break;
                 }
             }
 
