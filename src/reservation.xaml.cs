@@ -53,37 +53,37 @@ namespace LeVraiPPE
             if (DateTime.Today.DayOfWeek == DayOfWeek.Monday)
             {
                 jour = DateTime.Today;
-                jour2 = DateTime.Today.AddDays(7);
+                jour2 = DateTime.Today.AddDays(6);
             }
             else if (DateTime.Today.DayOfWeek == DayOfWeek.Tuesday)
             {
                 jour = DateTime.Today.AddDays(-1);
-                jour2 = DateTime.Today.AddDays(6);
+                jour2 = DateTime.Today.AddDays(5);
             }
             else if (DateTime.Today.DayOfWeek == DayOfWeek.Wednesday)
             {
                 jour = DateTime.Today.AddDays(-2);
-                jour2 = DateTime.Today.AddDays(5);
+                jour2 = DateTime.Today.AddDays(4);
             }
             else if (DateTime.Today.DayOfWeek == DayOfWeek.Thursday)
             {
                 jour = DateTime.Today.AddDays(-3);
-                jour2 = DateTime.Today.AddDays(4);
+                jour2 = DateTime.Today.AddDays(3);
             }
             else if (DateTime.Today.DayOfWeek == DayOfWeek.Friday)
             {
                 jour = DateTime.Today.AddDays(-4);
-                jour2 = DateTime.Today.AddDays(3);
+                jour2 = DateTime.Today.AddDays(2);
             }
             else if (DateTime.Today.DayOfWeek == DayOfWeek.Saturday)
             {
                 jour = DateTime.Today.AddDays(-5);
-                jour2 = DateTime.Today.AddDays(2);
+                jour2 = DateTime.Today.AddDays(1);
             }
             else
             {
                 jour = DateTime.Today.AddDays(-6);
-                jour2 = DateTime.Today.AddDays(1);
+                jour2 = DateTime.Today.AddDays(0);
             }
 
             lbl_week.Content = "Semaine du " + jour.Day + "/" + jour.Month + " au " + jour2.Day + "/" + jour2.Month;
@@ -140,37 +140,37 @@ namespace LeVraiPPE
             if (DateTime.Today.DayOfWeek == DayOfWeek.Monday)
             {
                 jour = DateTime.Today;
-                jour2 = DateTime.Today.AddDays(7);
+                jour2 = DateTime.Today.AddDays(6);
             }
             else if (DateTime.Today.DayOfWeek == DayOfWeek.Tuesday)
             {
                 jour = DateTime.Today.AddDays(-1);
-                jour2 = DateTime.Today.AddDays(6);
+                jour2 = DateTime.Today.AddDays(5);
             }
             else if (DateTime.Today.DayOfWeek == DayOfWeek.Wednesday)
             {
                 jour = DateTime.Today.AddDays(-2);
-                jour2 = DateTime.Today.AddDays(5);
+                jour2 = DateTime.Today.AddDays(4);
             }
             else if (DateTime.Today.DayOfWeek == DayOfWeek.Thursday)
             {
                 jour = DateTime.Today.AddDays(-3);
-                jour2 = DateTime.Today.AddDays(4);
+                jour2 = DateTime.Today.AddDays(3);
             }
             else if (DateTime.Today.DayOfWeek == DayOfWeek.Friday)
             {
                 jour = DateTime.Today.AddDays(-4);
-                jour2 = DateTime.Today.AddDays(3);
+                jour2 = DateTime.Today.AddDays(2);
             }
             else if (DateTime.Today.DayOfWeek == DayOfWeek.Saturday)
             {
                 jour = DateTime.Today.AddDays(-5);
-                jour2 = DateTime.Today.AddDays(2);
+                jour2 = DateTime.Today.AddDays(1);
             }
             else
             {
                 jour = DateTime.Today.AddDays(-6);
-                jour2 = DateTime.Today.AddDays(1);
+                jour2 = DateTime.Today.AddDays(0);
             }
 
             lbl_week.Content = "Semaine du " + jour.Day + "/" + jour.Month + " au " + jour2.Day + "/" + jour2.Month;
@@ -559,37 +559,37 @@ namespace LeVraiPPE
                 if (DateTime.Today.DayOfWeek == DayOfWeek.Monday)
                 {
                     jour = DateTime.Today;
-                    jour2 = DateTime.Today.AddDays(7);
+                    jour2 = DateTime.Today.AddDays(6);
                 }
                 else if (DateTime.Today.DayOfWeek == DayOfWeek.Tuesday)
                 {
                     jour = DateTime.Today.AddDays(-1);
-                    jour2 = DateTime.Today.AddDays(6);
+                    jour2 = DateTime.Today.AddDays(5);
                 }
                 else if (DateTime.Today.DayOfWeek == DayOfWeek.Wednesday)
                 {
                     jour = DateTime.Today.AddDays(-2);
-                    jour2 = DateTime.Today.AddDays(5);
+                    jour2 = DateTime.Today.AddDays(4);
                 }
                 else if (DateTime.Today.DayOfWeek == DayOfWeek.Thursday)
                 {
                     jour = DateTime.Today.AddDays(-3);
-                    jour2 = DateTime.Today.AddDays(4);
+                    jour2 = DateTime.Today.AddDays(3);
                 }
                 else if (DateTime.Today.DayOfWeek == DayOfWeek.Friday)
                 {
                     jour = DateTime.Today.AddDays(-4);
-                    jour2 = DateTime.Today.AddDays(3);
+                    jour2 = DateTime.Today.AddDays(2);
                 }
                 else if (DateTime.Today.DayOfWeek == DayOfWeek.Saturday)
                 {
                     jour = DateTime.Today.AddDays(-5);
-                    jour2 = DateTime.Today.AddDays(2);
+                    jour2 = DateTime.Today.AddDays(1);
                 }
                 else
                 {
                     jour = DateTime.Today.AddDays(-6);
-                    jour2 = DateTime.Today.AddDays(1);
+                    jour2 = DateTime.Today.AddDays(0);
                 }
 
                 lbl_week.Content = "Semaine du " + jour.Day + "/" + jour.Month + " au " + jour2.Day + "/" + jour2.Month;
@@ -855,37 +855,37 @@ namespace LeVraiPPE
                             if (DateTime.Today.DayOfWeek == DayOfWeek.Monday)
                             {
                                 jour = DateTime.Today;
-                                jour2 = DateTime.Today.AddDays(7);
+                                jour2 = DateTime.Today.AddDays(6);
                             }
                             else if (DateTime.Today.DayOfWeek == DayOfWeek.Tuesday)
                             {
                                 jour = DateTime.Today.AddDays(-1);
-                                jour2 = DateTime.Today.AddDays(6);
+                                jour2 = DateTime.Today.AddDays(5);
                             }
                             else if (DateTime.Today.DayOfWeek == DayOfWeek.Wednesday)
                             {
                                 jour = DateTime.Today.AddDays(-2);
-                                jour2 = DateTime.Today.AddDays(5);
+                                jour2 = DateTime.Today.AddDays(4);
                             }
                             else if (DateTime.Today.DayOfWeek == DayOfWeek.Thursday)
                             {
                                 jour = DateTime.Today.AddDays(-3);
-                                jour2 = DateTime.Today.AddDays(4);
+                                jour2 = DateTime.Today.AddDays(3);
                             }
                             else if (DateTime.Today.DayOfWeek == DayOfWeek.Friday)
                             {
                                 jour = DateTime.Today.AddDays(-4);
-                                jour2 = DateTime.Today.AddDays(3);
+                                jour2 = DateTime.Today.AddDays(2);
                             }
                             else if (DateTime.Today.DayOfWeek == DayOfWeek.Saturday)
                             {
                                 jour = DateTime.Today.AddDays(-5);
-                                jour2 = DateTime.Today.AddDays(2);
+                                jour2 = DateTime.Today.AddDays(1);
                             }
                             else
                             {
                                 jour = DateTime.Today.AddDays(-6);
-                                jour2 = DateTime.Today.AddDays(1);
+                                jour2 = DateTime.Today.AddDays(0);
                             }
 
                             lbl_week.Content = "Semaine du " + jour.Day + "/" + jour.Month + " au " + jour2.Day + "/" + jour2.Month;
@@ -987,37 +987,37 @@ namespace LeVraiPPE
                             if (DateTime.Today.DayOfWeek == DayOfWeek.Monday)
                             {
                                 jour = DateTime.Today;
-                                jour2 = DateTime.Today.AddDays(7);
+                                jour2 = DateTime.Today.AddDays(6);
                             }
                             else if (DateTime.Today.DayOfWeek == DayOfWeek.Tuesday)
                             {
                                 jour = DateTime.Today.AddDays(-1);
-                                jour2 = DateTime.Today.AddDays(6);
+                                jour2 = DateTime.Today.AddDays(5);
                             }
                             else if (DateTime.Today.DayOfWeek == DayOfWeek.Wednesday)
                             {
                                 jour = DateTime.Today.AddDays(-2);
-                                jour2 = DateTime.Today.AddDays(5);
+                                jour2 = DateTime.Today.AddDays(4);
                             }
                             else if (DateTime.Today.DayOfWeek == DayOfWeek.Thursday)
                             {
                                 jour = DateTime.Today.AddDays(-3);
-                                jour2 = DateTime.Today.AddDays(4);
+                                jour2 = DateTime.Today.AddDays(3);
                             }
                             else if (DateTime.Today.DayOfWeek == DayOfWeek.Friday)
                             {
                                 jour = DateTime.Today.AddDays(-4);
-                                jour2 = DateTime.Today.AddDays(3);
+                                jour2 = DateTime.Today.AddDays(2);
                             }
                             else if (DateTime.Today.DayOfWeek == DayOfWeek.Saturday)
                             {
                                 jour = DateTime.Today.AddDays(-5);
-                                jour2 = DateTime.Today.AddDays(2);
+                                jour2 = DateTime.Today.AddDays(1);
                             }
                             else
                             {
                                 jour = DateTime.Today.AddDays(-6);
-                                jour2 = DateTime.Today.AddDays(1);
+                                jour2 = DateTime.Today.AddDays(0);
                             }
 
                             lbl_week.Content = "Semaine du " + jour.Day + "/" + jour.Month + " au " + jour2.Day + "/" + jour2.Month;
