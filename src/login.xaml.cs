@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Http;
 using System.Windows.Input;
 using System.Windows;
 using System.Windows.Media;
@@ -58,6 +60,11 @@ namespace LeVraiPPE
                 lbl_mdp.Foreground = (Brush)new BrushConverter().ConvertFrom("#FF673AB7");
                 string nomfichier;
                 try { nomfichier = this.apiInstance.GetByLoginTechnicien(txt_id.Text).ToString(); }
+                catch (HttpRequestException ex) when (ex.StatusCode != HttpStatusCode.NotFound)
+                {
+                    MessageBoxWrapper.Show("Erreur du serveur : " + ex.Message, "Erreur");
+                    return;
+                }
                 catch
                 {
                     nomfichier = "";
