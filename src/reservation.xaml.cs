@@ -94,18 +94,18 @@ namespace LeVraiPPE
 
             party = new PartieApi();
 
-            string dateMaDate;
+            string dateJour;
 
             // Remplir la liste des parties
             while (x != 7)
             {
-                dateMaDate = jour.ToString("yyyy-MM-dd");
+                dateJour = jour.ToString("yyyy-MM-dd");
 
-                if (party.GetByDateReservation(dateMaDate) != null)
+                if (party.GetByDateReservation(dateJour) != null)
                 {
-                    foreach (Partie randfor in party.GetByDateReservation(dateMaDate))
+                    foreach (Partie par in party.GetByDateReservation(dateJour))
                     {
-                        parties.Add(randfor);
+                        parties.Add(par);
                     }
                 }
 
@@ -181,20 +181,20 @@ namespace LeVraiPPE
 
             party = new PartieApi();
 
-            string dateMaDate;
+            string dateJour;
 
             DateTime dt;
 
             // Remplir la liste des parties
             while (x != 7)
             {
-                dateMaDate = jour.ToString("yyyy-MM-dd");
+                dateJour = jour.ToString("yyyy-MM-dd");
 
-                if (party.GetByDateReservation(dateMaDate) != null)
+                if (party.GetByDateReservation(dateJour) != null)
                 {
-                    foreach (Partie randfor in party.GetByDateReservation(dateMaDate))
+                    foreach (Partie par in party.GetByDateReservation(dateJour))
                     {
-                        parties.Add(randfor);
+                        parties.Add(par);
                     }
                 }
 
@@ -311,7 +311,7 @@ namespace LeVraiPPE
         
         private void btn_configuration_Click(object sender, RoutedEventArgs e)
         {
-            string salle, horraire, nbJoueur, pseudoJoueur, date, ipSalle;
+            string salle, horraire, nbJoueur, pseudoJoueur, date, ville;
 
             DateTime dt = new DateTime();
 
@@ -320,42 +320,42 @@ namespace LeVraiPPE
             if (rb_cauchemard.IsChecked == true)
             {
                 salle = "Cauchemar_Chromatique";
-                ipSalle = "Annecy";
+                ville = "Annecy";
             }
             else if (rb_ile.IsChecked == true)
             {
                 salle = "Ile_Perdue";
-                ipSalle = "Annecy";
+                ville = "Annecy";
             }
             else if (rb_metropole.IsChecked == true)
             {
                 salle = "Metropole";
-                ipSalle = "Thonons_les_bains";
+                ville = "Thonons_les_bains";
             }
             else if (rb_avion.IsChecked == true)
             {
                 salle = "Avion";
-                ipSalle = "Bonneville";
+                ville = "Bonneville";
             }
             else if (rb_navire.IsChecked == true)
             {
                 salle = "Navire";
-                ipSalle = "Annecy";
+                ville = "Annecy";
             }
             else if (rb_retro.IsChecked == true)
             {
                 salle = "Retro";
-                ipSalle = "Annecy";
+                ville = "Annecy";
             }
             else if (rb_tourMonde.IsChecked == true)
             {
                 salle = "Tour_Du_Monde";
-                ipSalle = "Thonons_les_bains";
+                ville = "Thonons_les_bains";
             }
             else
             {
                 salle = "Univers";
-                ipSalle = "Chamonix";
+                ville = "Chamonix";
             }
 
             if (rb_horraire1.IsChecked == true)
@@ -395,14 +395,14 @@ namespace LeVraiPPE
 
             var list = new List<Partie>();
 
-            foreach (Partie randfor in party.GetByDateReservation(date))
+            foreach (Partie par in party.GetByDateReservation(date))
             {
-                list.Add(randfor);
+                list.Add(par);
             }
 
-            foreach (Partie parties in list)
+            foreach (Partie par in list)
             {
-                if (parties.Horaire == horraire && parties.Salle == salle)
+                if (par.Horaire == horraire && par.Salle == salle)
                 {
                     erreur = true;
                 }
@@ -427,9 +427,9 @@ namespace LeVraiPPE
                     {
                         pseudoJoueur = txt_pseudoClient.Text;
 
-                        JoueursApi jg = new JoueursApi();
+                        JoueursApi joueursApi = new JoueursApi();
 
-                        Joueurs joueurCourant = jg.GetByPseudo(pseudoJoueur);
+                        Joueurs joueurCourant = joueursApi.GetByPseudo(pseudoJoueur);
 
                         switch (nbJoueur)
                         {
@@ -470,8 +470,8 @@ namespace LeVraiPPE
                         {
                             pseudoJoueur = txt_pseudoClient.Text;
 
-                            configuration r2 = new configuration(salle, ipSalle, horraire, nbJoueur, date, pseudoJoueur, prixPartie);
-                            r2.Show();
+                            configuration window = new configuration(salle, ville, horraire, nbJoueur, date, pseudoJoueur, prixPartie);
+                            window.Show();
                             Close();
                         }
                         else
@@ -497,8 +497,8 @@ namespace LeVraiPPE
 
         private void btn_deco_Click(object sender, RoutedEventArgs e)
         {
-            Login r = new Login();
-            r.Show();
+            Login window = new Login();
+            window.Show();
             Close();
         }
 
@@ -526,14 +526,14 @@ namespace LeVraiPPE
 
                 var list2 = new List<Associationpartie>();
 
-                foreach (Associationpartie randfor in associationpartieApi.GetbyAssocPartie(Convert.ToInt32(idPartie)))
+                foreach (Associationpartie asso in associationpartieApi.GetbyAssocPartie(Convert.ToInt32(idPartie)))
                 {
-                    list2.Add(randfor);
+                    list2.Add(asso);
                 }
 
-                foreach (Associationpartie idAssoc in list2)
+                foreach (Associationpartie asso in list2)
                 {
-                    associationpartieApi.DeleteAssociationpartieItem(idAssoc.Idassociation.ToString());
+                    associationpartieApi.DeleteAssociationpartieItem(asso.Idassociation.ToString());
                 }
 
                 PartieApi pa = new PartieApi();
@@ -600,18 +600,18 @@ namespace LeVraiPPE
 
                 party = new PartieApi();
 
-                string dateMaDate;
+                string dateJour;
 
                 // Remplir la liste des parties
                 while (x != 7)
                 {
-                    dateMaDate = jour.ToString("yyyy-MM-dd");
+                    dateJour = jour.ToString("yyyy-MM-dd");
 
-                    if (party.GetByDateReservation(dateMaDate) != null)
+                    if (party.GetByDateReservation(dateJour) != null)
                     {
-                        foreach (Partie randfor in party.GetByDateReservation(dateMaDate))
+                        foreach (Partie par in party.GetByDateReservation(dateJour))
                         {
-                            parties.Add(randfor);
+                            parties.Add(par);
                         }
                     }
 
@@ -668,7 +668,7 @@ namespace LeVraiPPE
 
         private void btn_modif_Click(object sender, RoutedEventArgs e)
         {
-            string salle, horraire, nbJoueur, pseudoJoueur, date, ipSalle;
+            string salle, horraire, nbJoueur, pseudoJoueur, date, ville;
 
             DateTime dt = new DateTime();
 
@@ -677,42 +677,42 @@ namespace LeVraiPPE
             if (rb_cauchemard.IsChecked == true)
             {
                 salle = "Cauchemar_Chromatique";
-                ipSalle = "Annecy";
+                ville = "Annecy";
             }
             else if (rb_ile.IsChecked == true)
             {
                 salle = "Ile_Perdue";
-                ipSalle = "Annecy";
+                ville = "Annecy";
             }
             else if (rb_metropole.IsChecked == true)
             {
                 salle = "Metropole";
-                ipSalle = "Thonons_les_bains";
+                ville = "Thonons_les_bains";
             }
             else if (rb_avion.IsChecked == true)
             {
                 salle = "Avion";
-                ipSalle = "Bonneville";
+                ville = "Bonneville";
             }
             else if (rb_navire.IsChecked == true)
             {
                 salle = "Navire";
-                ipSalle = "Annecy";
+                ville = "Annecy";
             }
             else if (rb_retro.IsChecked == true)
             {
                 salle = "Retro";
-                ipSalle = "Annecy";
+                ville = "Annecy";
             }
             else if (rb_tourMonde.IsChecked == true)
             {
                 salle = "Tour_Du_Monde";
-                ipSalle = "Thonons_les_bains";
+                ville = "Thonons_les_bains";
             }
             else
             {
                 salle = "Univers";
-                ipSalle = "Chamonix";
+                ville = "Chamonix";
             }
 
             if (rb_horraire1.IsChecked == true)
@@ -752,12 +752,12 @@ namespace LeVraiPPE
 
             var list = new List<Partie>();
 
-            foreach (Partie randfor in party.GetByDateReservation(date))
-                list.Add(randfor);
+            foreach (Partie par in party.GetByDateReservation(date))
+                list.Add(par);
 
-            foreach (Partie parties in list)
+            foreach (Partie par in list)
             {
-                if (parties.Horaire == horraire && parties.Salle == salle && parties.Idpartie.ToString() != lbl_hidden.Content.ToString())
+                if (par.Horaire == horraire && par.Salle == salle && par.Idpartie.ToString() != lbl_hidden.Content.ToString())
                 {
                     erreur = true;
                 }
@@ -782,9 +782,9 @@ namespace LeVraiPPE
                     {
                         pseudoJoueur = txt_pseudoClient.Text;
 
-                        JoueursApi jg = new JoueursApi();
+                        JoueursApi joueursApi = new JoueursApi();
 
-                        Joueurs joueurCourant = jg.GetByPseudo(pseudoJoueur);
+                        Joueurs joueurCourant = joueursApi.GetByPseudo(pseudoJoueur);
 
                         switch (nbJoueur)
                         {
@@ -831,7 +831,7 @@ namespace LeVraiPPE
 
                             date = calendrier.SelectedDate.Value.ToString("yyyy-MM-dd");
 
-                            Partie p = new Partie(salle, ipSalle, date, horraire, Convert.ToInt32(nbJoueur), prixPartie, "/joueurs/" + joueurCourant.Id, null, "/directeurs/1", "/techniciens/1");
+                            Partie p = new Partie(salle, ville, date, horraire, Convert.ToInt32(nbJoueur), prixPartie, "/joueurs/" + joueurCourant.Id, null, "/directeurs/1", "/techniciens/1");
 
 
                             pa.PutPartieItem(idPartie, p);
@@ -896,18 +896,18 @@ namespace LeVraiPPE
 
                             party = new PartieApi();
 
-                            string dateMaDate;
+                            string dateJour;
 
                             // Remplir la liste des parties
                             while (x != 7)
                             {
-                                dateMaDate = jour.ToString("yyyy-MM-dd");
+                                dateJour = jour.ToString("yyyy-MM-dd");
 
-                                if (party.GetByDateReservation(dateMaDate) != null)
+                                if (party.GetByDateReservation(dateJour) != null)
                                 {
-                                    foreach (Partie randfor in party.GetByDateReservation(dateMaDate))
+                                    foreach (Partie par in party.GetByDateReservation(dateJour))
                                     {
-                                        parties.Add(randfor);
+                                        parties.Add(par);
                                     }
                                 }
 
@@ -967,8 +967,8 @@ namespace LeVraiPPE
                         {
                             pseudoJoueur = txt_pseudoClient.Text;
 
-                            configuration r2 = new configuration(salle, ipSalle, horraire, nbJoueur, date, pseudoJoueur, prixPartie, idPartie);
-                            r2.Show();
+                            configuration window = new configuration(salle, ville, horraire, nbJoueur, date, pseudoJoueur, prixPartie, idPartie);
+                            window.Show();
 
                             btn_deco.Visibility = Visibility.Visible;
                             btn_configuration.Visibility = Visibility.Visible;
@@ -1028,18 +1028,18 @@ namespace LeVraiPPE
 
                             party = new PartieApi();
 
-                            string dateMaDate;
+                            string dateJour;
 
                             // Remplir la liste des parties
                             while (x != 7)
                             {
-                                dateMaDate = jour.ToString("yyyy-MM-dd");
+                                dateJour = jour.ToString("yyyy-MM-dd");
 
-                                if (party.GetByDateReservation(dateMaDate) != null)
+                                if (party.GetByDateReservation(dateJour) != null)
                                 {
-                                    foreach (Partie randfor in party.GetByDateReservation(dateMaDate))
+                                    foreach (Partie par in party.GetByDateReservation(dateJour))
                                     {
-                                        parties.Add(randfor);
+                                        parties.Add(par);
                                     }
                                 }
 
@@ -1403,11 +1403,11 @@ namespace LeVraiPPE
 
                         DayOfWeek day = dt.DayOfWeek;
 
-                        string s = p.Idjoueur.ToString();
+                        string idJoueur = p.Idjoueur;
 
-                        int index1 = s.IndexOf('/');
-                        int index2 = s.IndexOf('/', index1 + 1);
-                        s = s.Substring(0, index1) + s.Substring(index2 + 1);
+                        int index1 = idJoueur.IndexOf('/');
+                        int index2 = idJoueur.IndexOf('/', index1 + 1);
+                        idJoueur = idJoueur.Substring(0, index1) + idJoueur.Substring(index2 + 1);
 
                         switch (day)
                         {
@@ -1415,27 +1415,27 @@ namespace LeVraiPPE
                                 switch (p.Horaire)
                                 {
                                     case "08-30-00":
-                                        lst_lun1.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_lun1.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "10-00-00":
-                                        lst_lun2.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_lun2.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "12-30-00":
-                                        lst_lun3.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_lun3.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "14-00-00":
-                                        lst_lun4.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_lun4.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "15-30-00":
-                                        lst_lun5.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_lun5.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "17-00-00":
-                                        lst_lun6.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_lun6.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
                                 }
                                 break;
@@ -1443,27 +1443,27 @@ namespace LeVraiPPE
                                 switch (p.Horaire)
                                 {
                                     case "08-30-00":
-                                        lst_mar1.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_mar1.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "10-00-00":
-                                        lst_mar2.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_mar2.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "12-30-00":
-                                        lst_mar3.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_mar3.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "14-00-00":
-                                        lst_mar4.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_mar4.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "15-30-00":
-                                        lst_mar5.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_mar5.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "17-00-00":
-                                        lst_mar6.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_mar6.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
                                 }
                                 break;
@@ -1472,27 +1472,27 @@ namespace LeVraiPPE
                                 switch (p.Horaire)
                                 {
                                     case "08-30-00":
-                                        lst_mer1.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_mer1.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "10-00-00":
-                                        lst_mer2.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_mer2.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "12-30-00":
-                                        lst_mer3.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_mer3.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "14-00-00":
-                                        lst_mer4.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_mer4.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "15-30-00":
-                                        lst_mer5.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_mer5.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "17-00-00":
-                                        lst_mer6.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_mer6.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
                                 }
                                 break;
@@ -1501,27 +1501,27 @@ namespace LeVraiPPE
                                 switch (p.Horaire)
                                 {
                                     case "08-30-00":
-                                        lst_jeu1.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_jeu1.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "10-00-00":
-                                        lst_jeu2.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_jeu2.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "12-30-00":
-                                        lst_jeu3.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_jeu3.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "14-00-00":
-                                        lst_jeu4.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_jeu4.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "15-30-00":
-                                        lst_jeu5.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_jeu5.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "17-00-00":
-                                        lst_jeu6.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_jeu6.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
                                 }
                                 break;
@@ -1530,27 +1530,27 @@ namespace LeVraiPPE
                                 switch (p.Horaire)
                                 {
                                     case "08-30-00":
-                                        lst_ven1.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_ven1.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "10-00-00":
-                                        lst_ven2.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_ven2.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "12-30-00":
-                                        lst_ven3.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_ven3.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "14-00-00":
-                                        lst_ven4.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_ven4.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "15-30-00":
-                                        lst_ven5.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_ven5.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "17-00-00":
-                                        lst_ven6.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_ven6.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
                                 }
                                 break;
@@ -1559,27 +1559,27 @@ namespace LeVraiPPE
                                 switch (p.Horaire)
                                 {
                                     case "08-30-00":
-                                        lst_sam1.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_sam1.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "10-00-00":
-                                        lst_sam2.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_sam2.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "12-30-00":
-                                        lst_sam3.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_sam3.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "14-00-00":
-                                        lst_sam4.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_sam4.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "15-30-00":
-                                        lst_sam5.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_sam5.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "17-00-00":
-                                        lst_sam6.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_sam6.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
                                 }
                                 break;
@@ -1588,27 +1588,27 @@ namespace LeVraiPPE
                                 switch (p.Horaire)
                                 {
                                     case "08-30-00":
-                                        lst_dim1.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_dim1.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "10-00-00":
-                                        lst_dim2.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_dim2.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "12-30-00":
-                                        lst_dim3.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_dim3.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "14-00-00":
-                                        lst_dim4.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_dim4.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "15-30-00":
-                                        lst_dim5.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_dim5.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
 
                                     case "17-00-00":
-                                        lst_dim6.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + s);
+                                        lst_dim6.Items.Add("Id partie : " + p.Idpartie + "\nId joueur : " + idJoueur);
                                         break;
                                 }
                                 break;
