@@ -416,7 +416,7 @@ namespace LeVraiPPE
 
                     try
                     {
-                        string mdpJoueur = apiInstance.GetByPseudo(txt_pseudoClient.Text).ToString();
+                        apiInstance.GetByPseudo(txt_pseudoClient.Text);
                     }
                     catch
                     {
@@ -771,7 +771,7 @@ namespace LeVraiPPE
 
                     try
                     {
-                        string mdpJoueur = apiInstance.GetByPseudo(txt_pseudoClient.Text).ToString();
+                        apiInstance.GetByPseudo(txt_pseudoClient.Text);
                     }
                     catch
                     {
