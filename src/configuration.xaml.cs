@@ -162,8 +162,8 @@ namespace LeVraiPPE
                 PartieApi partie = new PartieApi();
                 JoueursApi joueurs = new JoueursApi();
                 Joueurs joueurmaj = joueurs.GetByPseudo(pseudoJoueur);
-                IO.Swagger.Model.Partie parie = new IO.Swagger.Model.Partie(salle, ville, date, horraire, Convert.ToInt32(nbJoueur), prix, "/joueurs/" + joueurmaj.Id, null, "/directeurs/1", "/techniciens/1");
-                partie.PostPartieCollection(parie);
+                IO.Swagger.Model.Partie nouvellePartie = new IO.Swagger.Model.Partie(salle, ville, date, horraire, Convert.ToInt32(nbJoueur), prix, "/joueurs/" + joueurmaj.Id, null, "/directeurs/1", "/techniciens/1");
+                partie.PostPartieCollection(nouvellePartie);
 
                 Joueurs joueur = new Joueurs(joueurmaj.Nom, joueurmaj.Prenom, joueurmaj.Pseudo, joueurmaj.Mdp, joueurmaj.Adresse, joueurmaj.Villeh, joueurmaj.Portable, joueurmaj.Mail, joueurmaj.Avatar, joueurmaj.Datenaissance, joueurmaj.Solde - prix, joueurmaj.Archive);
                 joueurs.PutJoueursItem(joueurmaj.Id.ToString(), joueur);
@@ -172,22 +172,22 @@ namespace LeVraiPPE
                 DateTime Date = DateTime.Today;
                 String SDate = Date.ToString("yyyy-MM-dd");
 
-               String Anniversaire = "/joueurs/"+joueurmaj.Id;
+               String idJoueur = "/joueurs/"+joueurmaj.Id;
 
 
 
-                IO.Swagger.Model.Operation Joueur = new IO.Swagger.Model.Operation(SDate, prix, "débit", "/comptables/3", Anniversaire );
-                operationApi.PostOperationCollection(Joueur);
+                IO.Swagger.Model.Operation operation = new IO.Swagger.Model.Operation(SDate, prix, "débit", "/comptables/3", idJoueur );
+                operationApi.PostOperationCollection(operation);
 
                 AssociationpartieApi associationpartieApi = new AssociationpartieApi();
-                IO.Swagger.Model.Partie partietrouver = parie;
-                List<IO.Swagger.Model.Partie> joueuraide = new List<IO.Swagger.Model.Partie>();
+                IO.Swagger.Model.Partie partietrouver = nouvellePartie;
+                List<IO.Swagger.Model.Partie> partiesDuJour = new List<IO.Swagger.Model.Partie>();
 
                 foreach (IO.Swagger.Model.Partie par in partie.GetByDateReservation(date))
                 {
-                    joueuraide.Add(par);
+                    partiesDuJour.Add(par);
                 }
-                foreach (IO.Swagger.Model.Partie par in joueuraide)
+                foreach (IO.Swagger.Model.Partie par in partiesDuJour)
                 {
                     if (par.Salle == salle && par.Horaire == horraire && par.Idjoueur == "/joueurs/" + joueurmaj.Id) { partietrouver = par; }
                 }
