@@ -58,8 +58,8 @@ namespace LeVraiPPE
             {
                 lbl_id.Foreground = (Brush)new BrushConverter().ConvertFrom("#FF673AB7");
                 lbl_mdp.Foreground = (Brush)new BrushConverter().ConvertFrom("#FF673AB7");
-                string nomfichier;
-                try { nomfichier = this.apiInstance.GetByLoginTechnicien(txt_id.Text).ToString(); }
+                string technicienTrouve;
+                try { technicienTrouve = this.apiInstance.GetByLoginTechnicien(txt_id.Text).ToString(); }
                 catch (HttpRequestException ex) when (ex.StatusCode != HttpStatusCode.NotFound)
                 {
                     MessageBoxWrapper.Show("Erreur du serveur : " + ex.Message, "Erreur");
@@ -67,10 +67,10 @@ namespace LeVraiPPE
                 }
                 catch
                 {
-                    nomfichier = "";
+                    technicienTrouve = "";
                 }
 
-                if (nomfichier != "")
+                if (technicienTrouve != "")
                 {
                     Technicien technicien = this.apiInstance.GetByLoginTechnicien(txt_id.Text);
                     if (txt_mdp.Password == technicien.Mdp)
