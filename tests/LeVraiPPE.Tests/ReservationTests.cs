@@ -113,8 +113,8 @@ namespace LeVraiPPE.Tests
             Configurer(voisine.Idpartie);
             string idPartie = reservee.Idpartie.ToString();
 
-            foreach (Associationpartie idAssoc in associationpartieApi.GetbyAssocPartie(Convert.ToInt32(idPartie)))
-                associationpartieApi.DeleteAssociationpartieItem(idAssoc.Idassociation.ToString());
+            foreach (Associationpartie asso in associationpartieApi.GetbyAssocPartie(Convert.ToInt32(idPartie)))
+                associationpartieApi.DeleteAssociationpartieItem(asso.Idassociation.ToString());
             partieApi.DeletePartieItem(idPartie);
 
             Assert.Empty(associationpartieApi.GetbyAssocPartie(reservee.Idpartie.Value));
